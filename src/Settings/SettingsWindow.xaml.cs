@@ -1,0 +1,19 @@
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Windows;
+
+namespace GarleVan.Settings
+{
+    public partial class SettingsWindow: Window
+    {
+		/// <summary>
+		/// Command-line switch tied to the settings window.
+		/// </summary>
+		public const string Argument = "--config";
+
+        public SettingsWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using GarleVan.Configuration;
+
+namespace GarleVan.Terminal.APIs.CodeScanner
+{
+	/// <summary>
+	/// Mindeo UST USB-CDC
+	/// </summary>
+	public class MindeoUsbCdcCodeScanner: ICodeScanner, IDisposable
+	{
+		private readonly CodeScannerMindeoUsbCdcConfig _config;
+
+		/// <summary>
+		/// Never assigned, so Scan always throws and State always reports unavailable.
+		/// </summary>
+		private readonly SerialPortCodeScannerDevice _scanner;
+		private CancellationTokenSource _cancel;
+
+		public MindeoUsbCdcCodeScanner(CodeScannerMindeoUsbCdcConfig config)
+		{
+			_config = config;
+		}
+
+		public Task<bool> Cancel()
+		{
+			_cancel?.Cancel();
+
+			return Task.FromResult(_cancel != null);
+		}
+
+		public void Dispose()
+		{
+			_scanner?.Dispose();
+		}
+
+		/// <summary>
+		/// Same single-scan rule as the HID scanner: a new call cancels the previous one.
+		/// </summary>
+		public async Task<string> Scan(int? timeout)
+		{
+			if (_scanner?.IsConnected != true)
+			{
+				throw new ApplicationException("Scanner not available");
+			}
+
+			lock (this)
+			{
+				_cancel?.Cancel();
+				_cancel = new CancellationTokenSource();
+			}
+
+			var timeoutcancel = new CancellationTokenSource();
+
+			if (timeout.HasValue)
+			{
+				timeoutcancel.CancelAfter(TimeSpan.FromMilliseconds(timeout.Value));
+			}
+
+			try
+			{
+				var task = _scanner.Scan(CancellationTokenSource.CreateLinkedTokenSource(_cancel.Token, timeoutcancel.Token).Token);
+
+				return await task;
+			}
+			catch (TaskCanceledException)
+			{
+				// A cancel made through Cancel() is rethrown. Otherwise the timeout token fired.
+				if (_cancel.IsCancellationRequested)
+				{
+					throw;
+				}
+
+				throw new TimeoutException("Scan timeout");
+			}
+		}
+
+		Task<IState> ICodeScanner.State()
+		{
+			return Task.FromResult<IState>(new State()
+			{
+				Driver = "MindeoUsbCdc",
+				IsAvailable = _scanner?.IsConnected ?? false
+			});
+		}
+	}
+}

@@ -1,0 +1,100 @@
+using GarleVan.Configuration;
+using System;
+using System.Threading.Tasks;
+
+namespace GarleVan.Terminal.APIs.FiscalRegistrator
+{
+    /// <summary>
+    /// Тестовая касса
+    /// </summary>
+    public class TestCashier : ICashier, IAutoReshiftable
+    {
+        public FrTestConfig Config { get; }
+
+        /// <summary>
+        /// Never changed, so State always reports the shift as closed when the register is
+        /// available.
+        /// </summary>
+        bool _hasOpenShift = false;
+
+        public TestCashier(FrTestConfig config)
+        {
+            this.Config = config;
+        }
+
+        /// <summary>
+        /// Закрыть смену
+        /// </summary>
+        /// <returns></returns>
+        public async Task<IOperationResult> CloseShift()
+        {
+            return new OperationResult { Code = 0 };
+        }
+
+        public async Task<IOperationResult> Cut()
+        {
+            return new OperationResult { Code = 0 };
+        }
+
+        public void Dispose()
+        {
+        }
+
+        /// <summary>
+        /// Открыть смену
+        /// </summary>
+        /// <returns></returns>
+        public async Task<IOperationResult> OpenShift()
+        {
+            return new OperationResult { Code = 0 };
+        }
+
+        public async Task<IOperationResult> PrintLine(string line)
+        {
+            return new OperationResult { Code = 0 };
+        }
+
+        public async Task<IOperationResult> Report()
+        {
+            return new OperationResult { Code = 0 };
+        }
+
+        public async Task<IRegistrationResult> Return(Registration registration)
+        {
+            if (Config.ErrorOnReturn)
+            {
+                return new RegistrationResult { Code = 1 };
+            }
+            return new RegistrationResult { Code = 0, ChequeNumber = 1, FiscalDocumentNumber = 1, FiscalSign = "11111" };
+        }
+
+        public async Task<IRegistrationResult> Sale(Registration registration)
+        {
+            if (Config.ErrorOnSale)
+            {
+                return new RegistrationResult { Code = 1 };
+            }
+            return new RegistrationResult { Code = 0, ChequeNumber = 1, FiscalDocumentNumber = 1, FiscalSign = "11111" };
+        }
+
+        public async Task<IState> State()
+        {
+            var result = new State { Driver = "test", IsAvailable = Config.IsAvailable };
+            // When the register is unavailable, every flag is null, which marks it as unknown.
+            result.HasOpenShift = !result.IsAvailable ? (bool?)null : _hasOpenShift;
+            result.HasOpenShiftOver24h = !result.IsAvailable ? (bool?)null : false;
+            result.HasOpenDocument = !result.IsAvailable ? (bool?)null : false;
+            return result;
+        }
+
+        /// <summary>
+        /// Unlike ShtrihMCashier, this opens first and then closes, and neither step has any
+        /// effect.
+        /// </summary>
+        public async Task ReShift()
+        {
+            await OpenShift();
+            await CloseShift();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Threading.Tasks;
+
+namespace GarleVan.Terminal.APIs
+{
+    /// <summary>
+    /// Devices that can restart their shift or day on their own. For a card terminal this is a
+    /// reconciliation; for a register it is opening a new shift.
+    /// </summary>
+    interface IAutoReshiftable
+    {
+        Task ReShift();
+    }
+}

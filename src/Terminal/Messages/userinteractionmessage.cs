@@ -1,0 +1,9 @@
+namespace GarleVan.Terminal.Messages
+{
+    /// <summary>
+    /// Restarts AppVm's idle countdown on receipt.
+    /// </summary>
+    class UserInteractionMessage
+    {
+    }
+}
