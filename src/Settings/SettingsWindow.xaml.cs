@@ -14,6 +14,9 @@ namespace GarleVan.Settings
         public SettingsWindow()
         {
             InitializeComponent();
+            var settings = new ViewModels.SettingsVm();
+            DataContext = settings;
+            Closing += (sender, e) => settings.ClosingCommand.Execute(e);
         }
     }
 }

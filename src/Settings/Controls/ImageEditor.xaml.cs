@@ -32,8 +32,9 @@ public partial class ImageEditor : UserControl
 
     public ImageEditor()
     {
-        InitializeComponent();
+        // The command raises no change, so it exists before the view binds to it.
         ChangeCommand = new RelayCommand(Change);
+        InitializeComponent();
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 
 namespace GarleVan.Terminal.APIs
@@ -6,7 +7,7 @@ namespace GarleVan.Terminal.APIs
     /// Devices that can restart their shift or day on their own. For a card terminal this is a
     /// reconciliation; for a register it is opening a new shift.
     /// </summary>
-    interface IAutoReshiftable
+    public interface IAutoReshiftable : IDisposable
     {
         Task ReShift();
     }

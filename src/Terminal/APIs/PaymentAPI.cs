@@ -241,13 +241,13 @@ namespace GarleVan.Terminal.APIs
             if (App.Config.PosConfig.ShiftChange)
             {
                 _autoReshifts.Add(
-                    new AutoReshift(CreateBankTerminal, "BankTerminal")
+                    new AutoReshift(() => (IAutoReshiftable)CreateBankTerminal(), "BankTerminal")
                         .Setup(App.Config.PosConfig.ShiftChangeTime));
             }
 
             if (App.Config.FrConfig.ShiftChange)
             {
-                _autoReshifts.Add(new AutoReshift(CreateCashier, "Cashier").Setup(App.Config.FrConfig.ShiftChangeTime));
+                _autoReshifts.Add(new AutoReshift(() => (IAutoReshiftable)CreateCashier(), "Cashier").Setup(App.Config.FrConfig.ShiftChangeTime));
             }
         }
     }

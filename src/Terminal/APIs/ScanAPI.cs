@@ -88,12 +88,12 @@ namespace GarleVan.Terminal.APIs
         }
 
         /// <summary>
-        /// The bool comes straight from ICodeScanner.Cancel. TestCodeScanner always returns false
-        /// here, even when it did cancel a scan.
+        /// The bool comes straight from ICodeScanner.Cancel: true when the scanner had a scan to
+        /// cancel.
         /// </summary>
         public bool Cancel()
         {
-            return Scanner((t) => Task.FromResult(t.Cancel()));
+            return Scanner((t) => t.Cancel());
         }
 
         /// <summary>

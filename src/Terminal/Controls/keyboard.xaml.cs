@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
 
 namespace GarleVan.Terminal.Controls
 {
@@ -144,8 +145,6 @@ namespace GarleVan.Terminal.Controls
 
         public Keyboard()
         {
-            InitializeComponent();
-
             // Runs before the commands exist; safe because setters only raise PropertyChanged.
             Reset();
 
@@ -156,6 +155,19 @@ namespace GarleVan.Terminal.Controls
             SendCharCommand = new RelayCommand<char>(c => KeyPressedCommand?.Execute(new KeyEventArg(c)));
             BackspaceCommand = new RelayCommand(() => KeyPressedCommand?.Execute(new KeyEventArg(Key.Back)));
             EnterCommand = new RelayCommand(() => KeyPressedCommand?.Execute(new KeyEventArg(Key.Return)));
+
+            // The commands raise no change, so they exist before the view binds to them; size and
+            // colours come from the keyboard settings.
+            var config = App.Config.Keyboard;
+            Width = SystemParameters.PrimaryScreenWidth * config.WidthPercent / 100;
+            Height = SystemParameters.PrimaryScreenHeight * config.HeightPercent / 100;
+            Resources["KeyboardBackground"] = ToBrush(config.BackgroundColor);
+            Resources["ButtonBackground"] = ToBrush(config.ButtonBackgroundColor);
+            Resources["ButtonPressedBackground"] = ToBrush(config.ButtonPressedBackgroundColor);
+            Resources["ButtonText"] = ToBrush(config.ButtonTextColor);
+            Resources["ButtonPressedText"] = ToBrush(config.ButtonPressedTextColor);
+
+            InitializeComponent();
 
             SizeChanged += Keyboard_SizeChanged;
         }
@@ -200,6 +212,8 @@ namespace GarleVan.Terminal.Controls
                     return KeyboardLayout.Rus;
             }
         }
+
+        private static SolidColorBrush ToBrush(uint argb) => new SolidColorBrush(Color.FromArgb((byte)(argb >> 24), (byte)(argb >> 16), (byte)(argb >> 8), (byte)argb));
 
         private void RaisePropertyChanged([CallerMemberName] string property = null) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(property));
     }

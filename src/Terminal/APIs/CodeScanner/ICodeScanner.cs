@@ -18,7 +18,7 @@ namespace GarleVan.Terminal.APIs.CodeScanner
         /// Отменить предыдущий вызов Сканирование
         /// </summary>
         /// <returns></returns>
-        bool Cancel();
+        Task<bool> Cancel();
         /// <summary>
         /// Состояние
         /// </summary>

@@ -1,91 +1,83 @@
-using GarleVan.Configuration;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using GarleVan.Configuration;
 
 namespace GarleVan.Terminal.APIs.CodeScanner
 {
-    class TestCodeScanner : ICodeScanner
-    {
-        CancellationTokenSource _cancel;
-        private readonly object _syncScanResult = new object();
-        private readonly object _syncScan = new object();
+	/// <summary>
+	/// A simulated scanner. It waits a random 300 to 4999 ms, then returns or fails according to
+	/// the config.
+	/// </summary>
+	internal class TestCodeScanner: ICodeScanner, IDisposable
+	{
+		private readonly CodeScannerTestConfig _config;
+		private readonly Random _random = new();
 
-        public TestCodeScanner(TestCodeScannerConfig config)
-        {
-            Config = config;
-        }
+		private CancellationTokenSource _cancel;
 
-        public TestCodeScannerConfig Config { get; }
+		public TestCodeScanner(CodeScannerTestConfig config)
+		{
+			_config = config;
+		}
 
-        /// <summary>
-        /// Cancels the pending delay under the lock. The return value is always false.
-        /// </summary>
-        public bool Cancel()
-        {
-            lock (_syncScanResult)
-            {
-                _cancel?.Cancel();
-            }
+		public Task<bool> Cancel()
+		{
+			_cancel?.Cancel();
 
-            return false;
-        }
+			return Task.FromResult(_cancel != null);
+		}
 
-        public void Dispose()
-        {
-        }
+		public void Dispose()
+		{
+		}
 
-        public Task<string> Scan(int? timeout)
-        {
-            try
-            {
-                lock (_syncScan)
-                {
-                    lock (_syncScanResult)
-                    {
-                        _cancel = new CancellationTokenSource();
-                    }
+		public async Task<string> Scan(int? timeout)
+		{
+			// No lock here and no cancel of a previous scan, unlike the hardware scanners.
+			_cancel = new CancellationTokenSource();
 
-                    // Reads _cancel inside the task. The finally below sets _cancel to null,
-                    // possibly before this runs, so _cancel.Token may be null here.
-                    var task = Task.Run(() =>
-                    {
-                        var result = Task.Delay(Config.Timeout, _cancel.Token).ContinueWith((t) => Config.Barcode);
-                        _cancel.Token.Register(() => result.Dispose());
-                        if (timeout != null)
-                        {
-                            var timeoutCanceled = new CancellationTokenSource();
-                            timeoutCanceled.Token.Register(() => result.Dispose());
-                            var delay = Task.Delay(timeout.Value);
-                            delay.ContinueWith((t) => timeoutCanceled.Cancel());
-                            // If the caller's timeout wins the race, the cast fails and the result
-                            // is null rather than a fault.
-                            return (Task.WhenAny(result, delay).Result as Task<string>)?.Result;
-                        }
-                        return result.Result;
-                    });
+			var timeoutcancel = new CancellationTokenSource();
 
-                    return task;
-                }
-            }
-            catch (Exception e)
-            {
-                return Task.FromException<string>(e);
-            }
-            finally
-            {
-                // Runs as soon as the task is started, not when it finishes.
-                _cancel = null;
-            }
-        }
+			if (timeout.HasValue)
+			{
+				timeoutcancel.CancelAfter(TimeSpan.FromMilliseconds(timeout.Value));
+			}
 
-        public Task<IState> State()
-        {
-            return Task.FromResult<IState>(new State
-            {
-                Driver = "test",
-                IsAvailable = Config.IsAvailable
-            });
-        }
-    }
+			try
+			{
+				await Task.Delay(_random.Next(300, 5000), CancellationTokenSource.CreateLinkedTokenSource(_cancel.Token, timeoutcancel.Token).Token);
+			}
+			catch (TaskCanceledException)
+			{
+				// Cancel() is rethrown as is. Any other cancellation is reported as a timeout.
+				if (_cancel.IsCancellationRequested)
+				{
+					throw;
+				}
+
+				throw new TimeoutException("Scan timeout");
+			}
+
+			// Cleared after success, so a later Cancel() returns false. It is not cleared on the
+			// exception paths.
+			_cancel = null;
+
+			if (_config.ErrorOnScan)
+			{
+				throw new ApplicationException("Scan failed");
+			}
+
+			return _config.ScanResult;
+		}
+
+		public Task<IState> State()
+		{
+			return Task.FromResult<IState>(new State()
+			{
+				Driver = "test",
+				IsAvailable = _config.IsAvailable
+			});
+		}
+	}
 }
