@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
@@ -19,11 +20,18 @@ namespace GarleVan.Settings.ViewModels
 		{
 			try
 			{
-				// The result is not inspected, so "not found" is always shown unless the call
-				// throws.
-				var scanner = UsbSetupApiHelper.GetCdcDevices();
+				// Any USB CDC serial device counts as the scanner, as the scanner itself takes the
+				// first one.
+				var scanner = UsbSetupApiHelper.GetCdcDevices().FirstOrDefault();
 
-				MessageBox.Show("Сканер не найден", "Сканер штрихкодов", MessageBoxButton.OK, MessageBoxImage.Error);
+				if (scanner != null)
+				{
+					MessageBox.Show("Сканер доступен", "Сканер штрихкодов", MessageBoxButton.OK, MessageBoxImage.Information);
+				}
+				else
+				{
+					MessageBox.Show("Сканер не найден", "Сканер штрихкодов", MessageBoxButton.OK, MessageBoxImage.Error);
+				}
 			}
 			catch (Exception ex)
 			{

@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using GarleVan.Configuration;
+using GarleVan.Utils;
 
 namespace GarleVan.Terminal.APIs.CodeScanner
 {
@@ -13,7 +15,8 @@ namespace GarleVan.Terminal.APIs.CodeScanner
 		private readonly CodeScannerMindeoUsbCdcConfig _config;
 
 		/// <summary>
-		/// Never assigned, so Scan always throws and State always reports unavailable.
+		/// The device on the first USB CDC port found at construction; with none found it stays
+		/// null, so Scan throws and State reports unavailable.
 		/// </summary>
 		private readonly SerialPortCodeScannerDevice _scanner;
 		private CancellationTokenSource _cancel;
@@ -21,6 +24,12 @@ namespace GarleVan.Terminal.APIs.CodeScanner
 		public MindeoUsbCdcCodeScanner(CodeScannerMindeoUsbCdcConfig config)
 		{
 			_config = config;
+			var port = UsbSetupApiHelper.GetCdcDevices().FirstOrDefault();
+			if (port != null)
+			{
+				_scanner = new SerialPortCodeScannerDevice(port);
+				_scanner.Start();
+			}
 		}
 
 		public Task<bool> Cancel()

@@ -334,7 +334,7 @@ namespace GarleVan.Terminal.APIs.FiscalRegistrator
                 }
                 Driver.ComNumber = (int)Config.ComNumber;
                 // BaudRate takes a driver speed index, not a speed in bits per second.
-                Driver.BaudRate = 6;
+                Driver.BaudRate = Config.BoundRate;
                 Driver.Password = Config.Password;
             }
             Logger.Debug("TryConnect Connected {0}", Driver.Connected);

@@ -11,12 +11,6 @@ namespace GarleVan.Terminal.APIs.FiscalRegistrator
     {
         public FrTestConfig Config { get; }
 
-        /// <summary>
-        /// Never changed, so State always reports the shift as closed when the register is
-        /// available.
-        /// </summary>
-        bool _hasOpenShift = false;
-
         public TestCashier(FrTestConfig config)
         {
             this.Config = config;
@@ -81,9 +75,9 @@ namespace GarleVan.Terminal.APIs.FiscalRegistrator
         {
             var result = new State { Driver = "test", IsAvailable = Config.IsAvailable };
             // When the register is unavailable, every flag is null, which marks it as unknown.
-            result.HasOpenShift = !result.IsAvailable ? (bool?)null : _hasOpenShift;
-            result.HasOpenShiftOver24h = !result.IsAvailable ? (bool?)null : false;
-            result.HasOpenDocument = !result.IsAvailable ? (bool?)null : false;
+            result.HasOpenShift = !result.IsAvailable ? (bool?)null : Config.HasOpenShift;
+            result.HasOpenShiftOver24h = !result.IsAvailable ? (bool?)null : Config.HasOpenShiftOver24Hours;
+            result.HasOpenDocument = !result.IsAvailable ? (bool?)null : Config.HasOpenDocument;
             return result;
         }
 

@@ -30,6 +30,11 @@ namespace GarleVan.Terminal.APIs.PosTerminal
 
         public async Task<IOperationResult> CloseDay()
         {
+            if (Config.ErrorOnShiftChange)
+            {
+                return new OperationResult { Code = 99, IsSuccess = false };
+            }
+
             return new OperationResult { Code = 1, IsSuccess = true };
         }
 
