@@ -1,0 +1,18 @@
+using System.Threading.Tasks;
+using GarleVan.Terminal.APIs;
+using Xunit;
+
+namespace GarleVan.Tests
+{
+    public class MethodInterceptorTests
+    {
+        [Fact]
+        public void AnAsyncCallGivesItsResultAndAPlainTaskGivesNull()
+        {
+            var interceptor = new MethodInterceptor();
+
+            Assert.Equal(42, interceptor.InterceptAsync(p => Task.FromResult((int)p[0] * 2), new object[] { 21 }, "double").Result);
+            Assert.Null(interceptor.InterceptAsync(p => Task.Delay(10), new object[0], "wait").Result);
+        }
+    }
+}
