@@ -47,7 +47,7 @@ namespace GarleVan.Tests
         }
 
         [Fact]
-        public void CancelDuringAScanCancelsIt()
+        public async Task CancelDuringAScanCancelsIt()
         {
             var api = new ScanAPI();
             Assert.True(api.State().IsAvailable);
@@ -59,7 +59,7 @@ namespace GarleVan.Tests
                 Thread.Sleep(10);
             }
 
-            Assert.Equal("canceled", (string)scan.Result["status"]);
+            Assert.Equal("canceled", (string)(await scan)["status"]);
         }
 
         [Fact]

@@ -1,8 +1,9 @@
-using System.Collections.Generic;
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Threading.Tasks;
 using GarleVan.Configuration;
 using GarleVan.Terminal.APIs.FiscalRegistrator;
 using Xunit;
@@ -76,11 +77,11 @@ namespace GarleVan.Tests
         };
 
         [Fact]
-        public void KopecksBecomeRublesForPricesTotalsAndPayments()
+        public async Task KopecksBecomeRublesForPricesTotalsAndPayments()
         {
             _driver.Values["FiscalSignAsString"] = "4242";
 
-            var result = _cashier.Sale(Receipt()).Result;
+            var result = await _cashier.Sale(Receipt());
 
             Assert.True(result.IsSuccess);
             Assert.Equal("4242", result.FiscalSign);
@@ -92,11 +93,11 @@ namespace GarleVan.Tests
         }
 
         [Fact]
-        public void ARejectedPositionCancelsTheCheckAndReturnsItsCode()
+        public async Task ARejectedPositionCancelsTheCheckAndReturnsItsCode()
         {
             _driver.OperationAnswer = 45;
 
-            var result = _cashier.Return(Receipt()).Result;
+            var result = await _cashier.Return(Receipt());
 
             Assert.False(result.IsSuccess);
             Assert.Equal(45, result.Code);
@@ -105,12 +106,12 @@ namespace GarleVan.Tests
         }
 
         [Fact]
-        public void AnExpiredShiftIsClosedAndReopenedAndTheCheckRetried()
+        public async Task AnExpiredShiftIsClosedAndReopenedAndTheCheckRetried()
         {
             _driver.OpenCheckAnswers.Enqueue(22);
             _driver.Values["ECRMode"] = 3;
 
-            var result = _cashier.Sale(Receipt()).Result;
+            var result = await _cashier.Sale(Receipt());
 
             Assert.True(result.IsSuccess);
             Assert.Equal(2, _driver.Calls.FindAll(c => c == "OpenCheck").Count);
@@ -124,11 +125,11 @@ namespace GarleVan.Tests
         [InlineData(2, true, false, false)]
         [InlineData(3, true, true, false)]
         [InlineData(8, true, false, true)]
-        public void StateMapsTheRegistersMode(int mode, bool openShift, bool over24h, bool openDocument)
+        public async Task StateMapsTheRegistersMode(int mode, bool openShift, bool over24h, bool openDocument)
         {
             _driver.Values["ECRMode"] = mode;
 
-            var state = _cashier.State().Result;
+            var state = await _cashier.State();
 
             Assert.True(state.IsAvailable);
             Assert.Equal(openShift, state.HasOpenShift);
@@ -137,11 +138,11 @@ namespace GarleVan.Tests
         }
 
         [Fact]
-        public void StateLeavesAnUnknownModeUnknown()
+        public async Task StateLeavesAnUnknownModeUnknown()
         {
             _driver.Values["ECRMode"] = 5;
 
-            var state = _cashier.State().Result;
+            var state = await _cashier.State();
 
             Assert.Null(state.HasOpenShift);
             Assert.Null(state.HasOpenShiftOver24h);

@@ -79,12 +79,12 @@ namespace GarleVan.Tests
         };
 
         [Fact]
-        public void TheCardIsChargedTheTotalLessTheDiscountAndTheReceiptCarriesIt()
+        public async Task TheCardIsChargedTheTotalLessTheDiscountAndTheReceiptCarriesIt()
         {
             var terminal = new CardTerminal();
             var register = new Register(fail: false);
 
-            var result = Smart.Sale(Arg(), terminal, register).Result;
+            var result = await Smart.Sale(Arg(), terminal, register);
 
             Assert.True(result.IsSuccess);
             Assert.Equal(18000, terminal.Charged);
@@ -95,11 +95,11 @@ namespace GarleVan.Tests
         }
 
         [Fact]
-        public void AFailedReceiptVoidsTheChargeWithItsRrnAndAuthCode()
+        public async Task AFailedReceiptVoidsTheChargeWithItsRrnAndAuthCode()
         {
             var terminal = new CardTerminal();
 
-            var result = Smart.Sale(Arg(), terminal, new Register(fail: true)).Result;
+            var result = await Smart.Sale(Arg(), terminal, new Register(fail: true));
 
             Assert.False(result.IsSuccess);
             Assert.Equal("777", terminal.VoidedRrn);
@@ -108,11 +108,11 @@ namespace GarleVan.Tests
         }
 
         [Fact]
-        public void AFailedChargeAttemptsNoReceipt()
+        public async Task AFailedChargeAttemptsNoReceipt()
         {
             var register = new Register(fail: false);
 
-            var result = Smart.Sale(Arg(), new CardTerminal { Approve = false }, register).Result;
+            var result = await Smart.Sale(Arg(), new CardTerminal { Approve = false }, register);
 
             Assert.False(result.IsSuccess);
             Assert.Null(register.Registered);
