@@ -78,10 +78,6 @@ namespace HidLibrary
                 if (_stream == null) return new HidReport(HidDeviceData.ReadStatus.NotConnected, new byte[0]);
                 return new HidReport(HidDeviceData.ReadStatus.Success, _stream.Read());
             }
-            catch (TimeoutException)
-            {
-                return new HidReport(HidDeviceData.ReadStatus.WaitTimedOut, new byte[0]);
-            }
             catch (Exception e) when (e is IOException || e is ObjectDisposedException)
             {
                 CloseDevice();

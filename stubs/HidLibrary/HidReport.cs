@@ -30,7 +30,6 @@ namespace HidLibrary
         public enum ReadStatus
         {
             Success,
-            WaitTimedOut,
             NotConnected
         }
     }

@@ -61,13 +61,13 @@ namespace GarleVan.Tests
         {
             const string run = @"Software\Microsoft\Windows\CurrentVersion\Run";
 
-            AutoRun.ApplyAutoRun(true);
+            var launch = new LaunchConfigVm { AutoRun = true };
             using (var key = Registry.CurrentUser.OpenSubKey(run))
             {
                 Assert.Equal($"\"{typeof(AutoRun).Assembly.Location}\"", key.GetValue("GarleVan"));
             }
 
-            AutoRun.ApplyAutoRun(false);
+            launch.AutoRun = false;
             using (var key = Registry.CurrentUser.OpenSubKey(run))
             {
                 Assert.Null(key.GetValue("GarleVan"));
