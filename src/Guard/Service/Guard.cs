@@ -54,7 +54,9 @@ namespace GarleVan.Guard.Service
             KillExisting();
 
             // The Exited event is raised only when EnableRaisingEvents is set, which is not done
-            // here, so the timer's HasExited check is what actually detects an exit.
+            // here, so the timer's HasExited check is what actually detects an exit. The replaced
+            // child's Process is disposed so that its handle is released.
+            _child?.Dispose();
             _child = Process.Start(ChildApp, Argument);
             _child.Exited += OnExit;
 
@@ -116,6 +118,10 @@ namespace GarleVan.Guard.Service
                 {
                     Logger.Error(ex, "KillExisting");
                 }
+                finally
+                {
+                    p.Process.Dispose();
+                }
             }
         }
 
@@ -158,7 +164,8 @@ namespace GarleVan.Guard.Service
                     return;
                 }
                 // Responding reflects whether the main window answers messages; a child with no
-                // window reports true.
+                // window reports true. Process caches it, so Refresh makes each tick ask again.
+                _child.Refresh();
                 if (!_child.Responding)
                 {
                     RestartApp();
