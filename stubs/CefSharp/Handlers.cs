@@ -73,6 +73,11 @@ namespace CefSharp
         void Cancel();
     }
 
+    public interface IJsDialogCallback
+    {
+        void Continue(bool success, string userInput = "");
+    }
+
     public interface IContextMenuParams { }
     public interface IMenuModel { }
     public interface IDomNode { }
@@ -84,7 +89,6 @@ namespace CefSharp
     public interface ISelectClientCertificateCallback { }
     public interface IBeforeDownloadCallback { }
     public interface IDownloadItemCallback { }
-    public interface IJsDialogCallback { }
     public interface IPopupFeatures { }
     public interface IWindowInfo { }
     public interface IBrowserSettings { }

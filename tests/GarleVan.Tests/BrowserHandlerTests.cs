@@ -50,6 +50,25 @@ namespace GarleVan.Tests
             Assert.True(dialog.Cancelled);
         }
 
+        private class DialogCallback : IJsDialogCallback
+        {
+            public bool? Success;
+            public void Continue(bool success, string userInput = "") => Success = success;
+        }
+
+        [Fact]
+        public void PageDialogsAreAnsweredAtOnceAndLeavingThePageGoesOn()
+        {
+            bool suppress = false;
+            var alert = new DialogCallback();
+            Assert.True(new JsDialogHandler().OnJSDialog(null, null, "https://pay.example/", default, "Sure?", null, alert, ref suppress));
+            Assert.False(alert.Success);
+
+            var unload = new DialogCallback();
+            Assert.True(new JsDialogHandler().OnBeforeUnloadDialog(null, null, "Leave?", true, unload));
+            Assert.True(unload.Success);
+        }
+
         [Fact]
         public void ANavigationCountsAsUserInteraction()
         {

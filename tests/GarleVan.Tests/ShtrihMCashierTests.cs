@@ -120,6 +120,19 @@ namespace GarleVan.Tests
             Assert.True(0 <= closed && closed < opened);
         }
 
+        [Fact]
+        public async Task AShiftErrorThatComesBackIsReturnedAfterOneRetry()
+        {
+            _driver.OpenCheckAnswers.Enqueue(22);
+            _driver.OpenCheckAnswers.Enqueue(22);
+            _driver.OpenCheckAnswers.Enqueue(22);
+
+            var result = await _cashier.Sale(Receipt());
+
+            Assert.Equal(22, result.Code);
+            Assert.Equal(2, _driver.Calls.FindAll(c => c == "OpenCheck").Count);
+        }
+
         [Theory]
         [InlineData(0, false, false, false)]
         [InlineData(2, true, false, false)]

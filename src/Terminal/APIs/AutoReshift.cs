@@ -20,6 +20,7 @@ namespace GarleVan.Terminal.APIs
 		/// </summary>
 		private static object _sync = new object();
 		private System.Threading.Timer _timer;
+		private bool _disposed;
 
 		/// <summary>
 		/// Конструктор класса.
@@ -48,10 +49,14 @@ namespace GarleVan.Terminal.APIs
 		/// </summary>
 		public void Dispose()
 		{
-			if (_timer != null)
+			lock (this)
 			{
-				_timer.Dispose();
-				_timer = null;
+				_disposed = true;
+				if (_timer != null)
+				{
+					_timer.Dispose();
+					_timer = null;
+				}
 			}
 		}
 
@@ -94,8 +99,14 @@ namespace GarleVan.Terminal.APIs
 				}
 			}
 			// Rescheduling happens even after a failure, so one error does not stop the daily
-			// cycle.
-			ScheduleReShift();
+			// cycle. It stops once Dispose has run.
+			lock (this)
+			{
+				if (!_disposed)
+				{
+					ScheduleReShift();
+				}
+			}
 		}
 
 	}

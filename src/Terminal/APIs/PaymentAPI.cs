@@ -20,9 +20,12 @@ namespace GarleVan.Terminal.APIs
         private IPosTerminal _bankTerminal;
         private ICashier _cashier;
         private static List<AutoReshift> _autoReshifts = new List<AutoReshift>();
-        private bool _inAction;
+        /// <summary>
+        /// Counts the device calls in progress, so a nested or overlapping call keeps it busy.
+        /// </summary>
+        private int _inAction;
 
-        public bool InAction => _inAction;
+        public bool InAction => _inAction > 0;
 
         internal void Dispose()
         {
@@ -114,10 +117,9 @@ namespace GarleVan.Terminal.APIs
             {
                 lock (this)
                 {
-                    // The flag is set inside the lock here but before it in Cashier, and any
-                    // call's finally clears it, so it may read false while another call is still
-                    // running.
-                    _inAction = true;
+                    // Counted inside the lock here but before it in Cashier; each call's finally
+                    // takes back only its own count.
+                    System.Threading.Interlocked.Increment(ref _inAction);
 
                     if (_bankTerminal == null)
                     {
@@ -156,7 +158,7 @@ namespace GarleVan.Terminal.APIs
             }
             finally
             {
-                _inAction = false;
+                System.Threading.Interlocked.Decrement(ref _inAction);
             }
         }
 
@@ -165,9 +167,9 @@ namespace GarleVan.Terminal.APIs
             Logger.Debug("Cashier");
             try
             {
-                // SmartSale nests this call inside Terminal, so this finally clears the flag while
-                // the outer terminal operation is still in progress.
-                _inAction = true;
+                // SmartSale nests this call inside Terminal; the outer call's count keeps the API
+                // busy after this one ends.
+                System.Threading.Interlocked.Increment(ref _inAction);
 
                 lock (this)
                 {
@@ -198,7 +200,7 @@ namespace GarleVan.Terminal.APIs
             }
             finally
             {
-                _inAction = false;
+                System.Threading.Interlocked.Decrement(ref _inAction);
             }
         }
 

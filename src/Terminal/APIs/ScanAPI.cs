@@ -3,6 +3,7 @@ using GarleVan.Utils;
 using Newtonsoft.Json;
 using NLog;
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace GarleVan.Terminal.APIs
@@ -17,13 +18,13 @@ namespace GarleVan.Terminal.APIs
         ICodeScanner _scanner = null;
 
         /// <summary>
-        /// This is only a plain flag with no locking. It reads true while a call is inside Scanner
-        /// and goes back to false in the finally block.
+        /// Counts the calls inside Scanner. It reads true while any call is inside, since each
+        /// finally block takes back only its own count.
         /// </summary>
-        private bool _inAction;
+        private int _inAction;
         public bool InAction
         {
-            get { return _inAction; }
+            get { return _inAction > 0; }
         }
 
         public void Dispose()
@@ -105,7 +106,7 @@ namespace GarleVan.Terminal.APIs
             Logger.Debug("Scanner");
             try
             {
-                _inAction = true;
+                Interlocked.Increment(ref _inAction);
 
                 // Creation is retried on each call until it succeeds. CreateScanner throws for an
                 // unknown type, so that error repeats on every call.
@@ -132,7 +133,7 @@ namespace GarleVan.Terminal.APIs
             }
             finally
             {
-                _inAction = false;
+                Interlocked.Decrement(ref _inAction);
             }
         }
 

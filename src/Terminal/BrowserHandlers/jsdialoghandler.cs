@@ -9,12 +9,14 @@ namespace GarleVan.Terminal.BrowserHandlers
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
         /// <summary>
-        /// Returning true without invoking the callback suppresses the native leave-page dialog.
+        /// The native leave-page dialog is suppressed and the page is left, as if the user had
+        /// agreed, so a navigation or reload goes on.
         /// </summary>
         public bool OnBeforeUnloadDialog(IWebBrowser chromiumWebBrowser, IBrowser browser, string messageText, bool isReload, IJsDialogCallback callback)
         {
             Logger.Debug($"OnBeforeUnloadDialog");
 
+            callback.Continue(true);
             return true;
         }
 
@@ -24,13 +26,14 @@ namespace GarleVan.Terminal.BrowserHandlers
         }
 
         /// <summary>
-        /// Returning true without calling the callback prevents native alert, confirm and prompt
-        /// windows from appearing.
+        /// Native alert, confirm and prompt windows never appear: each is answered at once as
+        /// dismissed, so confirm gives false and prompt null, and the page's script goes on.
         /// </summary>
         public bool OnJSDialog(IWebBrowser chromiumWebBrowser, IBrowser browser, string originUrl, CefJsDialogType dialogType, string messageText, string defaultPromptText, IJsDialogCallback callback, ref bool suppressMessage)
         {
             Logger.Debug($"OnJSDialog");
 
+            callback.Continue(false);
             return true;
         }
 

@@ -200,14 +200,14 @@ namespace GarleVan.Terminal.ViewModels
             }
         }
 
-        private void GoHome()
+        private async void GoHome()
         {
             Logger.Debug("GoHome");
 
-            // Clearing runs before the load so the next user does not inherit the previous
+            // Clearing ends before the load so the next user does not inherit the previous
             // session's cookies or cache.
-            WebBrowser.GetDevToolsClient().Network.ClearBrowserCacheAsync();
-            WebBrowser.GetDevToolsClient().Network.ClearBrowserCookiesAsync();
+            await WebBrowser.GetDevToolsClient().Network.ClearBrowserCacheAsync();
+            await WebBrowser.GetDevToolsClient().Network.ClearBrowserCookiesAsync();
 
             WebBrowser.Load(App.Config.Browser.Url);
 

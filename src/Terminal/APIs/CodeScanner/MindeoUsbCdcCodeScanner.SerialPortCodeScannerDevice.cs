@@ -47,6 +47,11 @@ namespace GarleVan.Terminal.APIs.CodeScanner
 		/// </summary>
 		public int ReadBufferSize { get; set; } = 1024;
 
+		/// <summary>
+		/// Bytes that follow within this pause belong to the same code.
+		/// </summary>
+		public int CodeGapMs { get; set; } = 100;
+
 		private readonly object _syncRoot = new();
 
 		public SerialPortCodeScannerDevice(string portName, int baudRate = 115200, Parity parity = Parity.None, int dataBits = 8,
@@ -81,9 +86,10 @@ namespace GarleVan.Terminal.APIs.CodeScanner
 
 				Logger.Debug("Start run");
 
-				// The token is captured inside the lambda when it runs. StopAsync clears _cts
-				// under the lock, so the two are serialised by _syncRoot.
-				_workerTask = Task.Run(() => WorkerLoopAsync(_cts.Token));
+				// The token is taken under the lock, so a StopAsync or Start that runs before the
+				// worker does cannot hand it another token, or none.
+				var token = _cts.Token;
+				_workerTask = Task.Run(() => WorkerLoopAsync(token));
 			}
 		}
 
@@ -109,6 +115,9 @@ namespace GarleVan.Terminal.APIs.CodeScanner
 			{
 				cts.Cancel();
 			}
+
+			// A port read ignores the token and has no timeout, so the port is closed to end it.
+			ClosePort();
 
 			if (workerTask != null)
 			{
@@ -203,10 +212,16 @@ namespace GarleVan.Terminal.APIs.CodeScanner
 						}
 
 						// Копируем только прочитанные байты
-						var data = new byte[bytesRead];
-						// Each read chunk is delivered as one barcode. A code split over two reads
-						// arrives as two results.
-						Buffer.BlockCopy(buffer, 0, data, 0, bytesRead);
+						var chunks = new MemoryStream();
+						// A code may arrive in several reads. Reading goes on while more bytes come
+						// within CodeGapMs, and the whole code is decoded at once.
+						do
+						{
+							chunks.Write(buffer, 0, bytesRead);
+							await Task.Delay(CodeGapMs, cancellationToken).ConfigureAwait(false);
+						}
+						while (_serial.BytesToRead > 0 && (bytesRead = await stream.ReadAsync(buffer, 0, buffer.Length, cancellationToken).ConfigureAwait(false)) > 0);
+						var data = chunks.ToArray();
 
 						Logger.Debug($"WorkerLoopAsync readed {bytesRead} data: {BitConverter.ToString(data)}");
 

@@ -22,7 +22,7 @@ namespace GarleVan.Terminal.APIs.CodeScanner
 		/// Devices are matched on this vendor and any of these product ids. The ProductId constant
 		/// is not used for enumeration.
 		/// </summary>
-		public static readonly int[] ProductIds = [ 0x3510, 0x4610, 0x3410, 0x1A010, 0x1D10 ];
+		public static readonly int[] ProductIds = [ 0x3510, 0x4610, 0x3410, 0x1A10, 0x1D10 ];
 
 		private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 

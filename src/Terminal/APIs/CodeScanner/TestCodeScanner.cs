@@ -34,8 +34,9 @@ namespace GarleVan.Terminal.APIs.CodeScanner
 
 		public async Task<string> Scan(int? timeout)
 		{
-			// No lock here and no cancel of a previous scan, unlike the hardware scanners.
-			_cancel = new CancellationTokenSource();
+			// No lock here and no cancel of a previous scan, unlike the hardware scanners. The scan
+			// keeps its own source, since a later scan replaces the field.
+			var cancel = _cancel = new CancellationTokenSource();
 
 			var timeoutcancel = new CancellationTokenSource();
 
@@ -46,12 +47,12 @@ namespace GarleVan.Terminal.APIs.CodeScanner
 
 			try
 			{
-				await Task.Delay(_random.Next(300, 5000), CancellationTokenSource.CreateLinkedTokenSource(_cancel.Token, timeoutcancel.Token).Token);
+				await Task.Delay(_random.Next(300, 5000), CancellationTokenSource.CreateLinkedTokenSource(cancel.Token, timeoutcancel.Token).Token);
 			}
 			catch (TaskCanceledException)
 			{
 				// Cancel() is rethrown as is. Any other cancellation is reported as a timeout.
-				if (_cancel.IsCancellationRequested)
+				if (cancel.IsCancellationRequested)
 				{
 					throw;
 				}
@@ -59,9 +60,9 @@ namespace GarleVan.Terminal.APIs.CodeScanner
 				throw new TimeoutException("Scan timeout");
 			}
 
-			// Cleared after success, so a later Cancel() returns false. It is not cleared on the
-			// exception paths.
-			_cancel = null;
+			// Cleared after success, unless a later scan owns it, so a later Cancel() returns
+			// false. It is not cleared on the exception paths.
+			Interlocked.CompareExchange(ref _cancel, null, cancel);
 
 			if (_config.ErrorOnScan)
 			{

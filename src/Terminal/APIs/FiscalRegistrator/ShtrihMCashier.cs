@@ -155,7 +155,7 @@ namespace GarleVan.Terminal.APIs.FiscalRegistrator
             return ((decimal)payment.Summ) / 100;
         }
 
-        private async Task<IRegistrationResult> Registration(int type, Registration registration)
+        private async Task<IRegistrationResult> Registration(int type, Registration registration, bool reShift = true)
         {
             TryConnect();
 
@@ -167,14 +167,13 @@ namespace GarleVan.Terminal.APIs.FiscalRegistrator
 
             var result = Driver.OpenCheck();
 
-            // For these OpenCheck codes the shift is re-opened and the whole registration retried.
-            // There is no retry limit, so the recursion repeats as long as the same code keeps
-            // coming back.
-            if (22 == result || 61 == result || 78 == result)
+            // For these OpenCheck codes the shift is re-opened and the whole registration retried
+            // once. If the code comes back, it is returned as the error.
+            if (reShift && (22 == result || 61 == result || 78 == result))
             {
                 Logger.Debug("Registration AutoOpenShift by {0}", result);
                 await ReShift();
-                return await Registration(type, registration);
+                return await Registration(type, registration, false);
             }
 
             if (result != 0)
