@@ -50,7 +50,7 @@ namespace GarleVan.Terminal.APIs.CodeScanner
 		/// <summary>
 		/// Bytes that follow within this pause belong to the same code.
 		/// </summary>
-		public int CodeGapMs { get; set; } = 100;
+		private const int CodeGapMs = 100;
 
 		private readonly object _syncRoot = new();
 
