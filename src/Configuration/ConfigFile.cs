@@ -27,8 +27,7 @@ namespace GarleVan.Configuration
         {
             // Auto type names are written only where the runtime type differs from the declared
             // one; loading does not pass these settings.
-            string s = JsonConvert.SerializeObject(config, Formatting.Indented, SerializerSettings);
-            File.WriteAllText(ConfigPath, s);
+            File.WriteAllText(ConfigPath, JsonConvert.SerializeObject(config, Formatting.Indented, SerializerSettings));
         }
 
         private static JsonSerializerSettings SerializerSettings = new JsonSerializerSettings()

@@ -189,13 +189,12 @@ namespace GarleVan.Guard.Service
                 {
                     // ToArray materialises the result before the searcher and collection are
                     // disposed.
-                    var process = Process.GetProcesses()
+                    return Process.GetProcesses()
                         .Join(pMos.Cast<ManagementObject>(),
                             p => p.Id,
                             mo => (int)(uint)mo["ProcessId"],
                             (p, mo) => new ProcessInfo(p, (string)mo["ExecutablePath"], (string)mo["CommandLine"]))
                         .ToArray();
-                    return process;
                 }
             }
         }

@@ -49,12 +49,7 @@ namespace GarleVan.Settings.ViewModels
 		/// </summary>
 		public DateTime ShiftChangeTime
 		{
-			get
-			{
-				var date = DateTime.Now;
-				date = date.Date;
-				return date.Add(App.Config.FrConfig.ShiftChangeTime);
-			}
+			get => DateTime.Now.Date.Add(App.Config.FrConfig.ShiftChangeTime);
 			// Only TimeOfDay is stored, so any date picked in the UI is discarded.
 			set => SetProperty(App.Config.FrConfig.ShiftChangeTime, value.TimeOfDay, x => App.Config.FrConfig.ShiftChangeTime = x, nameof(ShiftChangeTime));
 		}

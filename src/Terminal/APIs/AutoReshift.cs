@@ -86,11 +86,11 @@ namespace GarleVan.Terminal.APIs
 				{
 					// A fresh object is built for each run and disposed afterwards, even if
 					// ReShift fails.
-					using (var x = _factory.Invoke())
+					using (var reshiftable = _factory.Invoke())
 					{
 						// Blocks the timer thread until the reshift ends, keeping the lock held
 						// for its whole duration.
-						x.ReShift().Wait();
+						reshiftable.ReShift().Wait();
 					}
 				}
 				catch (Exception ex)

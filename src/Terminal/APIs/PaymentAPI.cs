@@ -147,7 +147,7 @@ namespace GarleVan.Terminal.APIs
 
                 Logger.Debug("Terminal calling");
                 T result = func(_bankTerminal).Result;
-                Logger.Debug("Terminal result " + Newtonsoft.Json.JsonConvert.SerializeObject(result));
+                Logger.Debug("Terminal result " + JsonConvert.SerializeObject(result));
 
                 return result;
             }
@@ -189,7 +189,7 @@ namespace GarleVan.Terminal.APIs
 
                 Logger.Debug("Cashier calling");
                 T result = func(_cashier).Result;
-                Logger.Debug("Cashier result " + Newtonsoft.Json.JsonConvert.SerializeObject(result));
+                Logger.Debug("Cashier result " + JsonConvert.SerializeObject(result));
 
                 return result;
             }

@@ -196,7 +196,7 @@ namespace GarleVan.Terminal.ViewModels
             // ignored.
             if (e.Frame.IsMain)
             {
-                var t = UiHelper.Dispatcher.Invoke(() => HasError = true);
+                UiHelper.Dispatcher.Invoke(() => HasError = true);
             }
         }
 

@@ -305,7 +305,7 @@ namespace GarleVan.Terminal.APIs.CodeScanner
 					DataBits = DataBits,
 					StopBits = StopBits,
 
-					ReadTimeout = System.IO.Ports.SerialPort.InfiniteTimeout,
+					ReadTimeout = SerialPort.InfiniteTimeout,
 					WriteTimeout = 1000,
 					DtrEnable = UseDtr,
 					RtsEnable = UseRts

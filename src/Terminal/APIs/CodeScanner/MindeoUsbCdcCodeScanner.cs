@@ -69,9 +69,7 @@ namespace GarleVan.Terminal.APIs.CodeScanner
 
 			try
 			{
-				var task = _scanner.Scan(CancellationTokenSource.CreateLinkedTokenSource(_cancel.Token, timeoutcancel.Token).Token);
-
-				return await task;
+				return await _scanner.Scan(CancellationTokenSource.CreateLinkedTokenSource(_cancel.Token, timeoutcancel.Token).Token);
 			}
 			catch (TaskCanceledException)
 			{

@@ -62,9 +62,7 @@ namespace GarleVan.Terminal.APIs.CodeScanner
 			{
 				// Links the caller's cancel token with the timeout token, so either one ends the
 				// wait.
-				var task = _scanner.Scan(CancellationTokenSource.CreateLinkedTokenSource(_cancel.Token, timeoutcancel.Token).Token);
-
-				return await task;
+				return await _scanner.Scan(CancellationTokenSource.CreateLinkedTokenSource(_cancel.Token, timeoutcancel.Token).Token);
 			}
 			catch (TaskCanceledException)
 			{

@@ -188,7 +188,7 @@ namespace GarleVan.Terminal.APIs.FiscalRegistrator
                 Driver.CheckType = type == 0 ? 1 : 2;
                 Driver.Quantity = pos.Quantity;
                 Driver.Price = ((decimal)pos.Price) / 100;
-                Driver.Summ1 = ((decimal)pos.Total) / 100; ;
+                Driver.Summ1 = ((decimal)pos.Total) / 100;
                 Driver.Summ1Enabled = true;
                 Driver.TaxValueEnabled = false;
                 Driver.Tax1 = pos.Tax;
