@@ -72,9 +72,9 @@ namespace GarleVan.Terminal.APIs
 			DateTime next = DateTime.Now.Date.AddDays(DateTime.Now.TimeOfDay <= _time ? 0 : 1).AddMilliseconds(_time.TotalMilliseconds);
 			var tspan = next - DateTime.Now;
 			Logger.Debug(nameof(ScheduleReShift) + " at {0} ({1}) {2}", _time, tspan, _name);
-			// A period of -1 ms makes the timer fire once; OnReshift schedules the next run
+			// An infinite period makes the timer fire once; OnReshift schedules the next run
 			// itself.
-			_timer = new Timer(OnReshift, null, tspan, TimeSpan.FromMilliseconds(-1));
+			_timer = new Timer(OnReshift, null, tspan, Timeout.InfiniteTimeSpan);
 		}
 
 		private void OnReshift(object state)

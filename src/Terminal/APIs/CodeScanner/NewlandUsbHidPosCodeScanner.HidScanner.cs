@@ -19,10 +19,9 @@ namespace GarleVan.Terminal.APIs.CodeScanner
 
 		public const int ProductId = 0x3510;
 		/// <summary>
-		/// Devices are matched on this vendor and any of these product ids. The ProductId constant
-		/// is not used for enumeration.
+		/// Devices are matched on this vendor and any of these product ids.
 		/// </summary>
-		public static readonly int[] ProductIds = [ 0x3510, 0x4610, 0x3410, 0x1A10, 0x1D10 ];
+		public static readonly int[] ProductIds = [ ProductId, 0x4610, 0x3410, 0x1A10, 0x1D10 ];
 
 		private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
